@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class HealthBar : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
