@@ -1,8 +1,6 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SocialPlatforms.Impl;
-using UnityEngine.Rendering;
 public class MainMenu1 : MonoBehaviour
 {
     // Start is called once before the first execution of Update after the MonoBehaviour is created
