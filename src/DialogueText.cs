@@ -44,17 +44,17 @@ public class DialogueText : MonoBehaviour
         }
     }
 
-    void OnTriggerEnter2D(Collider2D SignToriel)
+    void OnTriggerEnter2D(Collider2D collision)
     {
-        if (SignToriel.CompareTag("Player"))
+        if (collision.CompareTag("Player"))
         {
             playerInRange = true;
         }
     }
 
-    void OnTriggerExit2D(Collider2D SignToriel)
+    void OnTriggerExit2D(Collider2D collision)
     {
-        if (SignToriel.CompareTag("Player"))
+        if (collision.CompareTag("Player"))
         {
             playerInRange = false;
             currentDialogueIndex = 0;
