@@ -10,7 +10,7 @@ public class PlayerController : MonoBehaviour
 
     private float direction;
 
-    private Rigidbody2D Player;
+    private Rigidbody2D body;
 
     public Transform groundCheck;
     public float groundCheckRadius;
@@ -32,7 +32,7 @@ public class PlayerController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Player = GetComponent<Rigidbody2D>();
+        body = GetComponent<Rigidbody2D>();
         PlayerAnimation = GetComponent<Animator>();
 
         RespawnFlag = transform.position;
@@ -49,17 +49,17 @@ public class PlayerController : MonoBehaviour
         
         if (direction > 0)
         {
-            Player.velocity = new Vector2(direction * speed, Player.velocity.y);
+            body.velocity = new Vector2(direction * speed, body.velocity.y);
             transform.localScale = new Vector2(3.2474f, 3.2474f);
         }
         else if (direction < 0)
         {
-            Player.velocity = new Vector2(direction * speed, Player.velocity.y);
+            body.velocity = new Vector2(direction * speed, body.velocity.y);
             transform.localScale = new Vector2(-3.2474f, 3.2474f);
         }
         else
         {
-            Player.velocity = new Vector2(0, Player.velocity.y);
+            body.velocity = new Vector2(0, body.velocity.y);
         }
 
         
@@ -67,13 +67,13 @@ public class PlayerController : MonoBehaviour
         {
             if (isTouchingGround)
             {
-                Player.velocity = new Vector2(Player.velocity.x, jumpSpeed);
+                body.velocity = new Vector2(body.velocity.x, jumpSpeed);
             }
         }
 
 
         //player animation
-        PlayerAnimation.SetFloat("Speed", Mathf.Abs(Player.velocity.x));
+        PlayerAnimation.SetFloat("Speed", Mathf.Abs(body.velocity.x));
         PlayerAnimation.SetBool("OnGround", isTouchingGround);
 
 
